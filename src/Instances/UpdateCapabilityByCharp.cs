@@ -1,0 +1,9 @@
+namespace ChipCommon.Instances
+{
+    /// <summary>
+    /// Holds no members and implements no interface.
+    /// </summary>
+    public class UpdateCapabilityByCharp
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace ChipCommon.Interfaces
+{
+    /// <summary>
+    /// 实现者需要序列化
+    /// </summary>
+    public interface IChipCommon
+    {
+
+    }
+}
