@@ -1,5 +1,4 @@
 using Common.Log;
-using Nova.DMLayer.Common.Helper;
 using Nova.DMLayer.Object;
 using Nova.SampleFrameWork.Utilities.Helper;
 using System;

@@ -187,7 +187,7 @@ namespace ChipCommon.Factory
             // 获取当前扫描场景的模式名称
             var currentModeName = receiver.Modes[receiver.SelectChipModelIndex];
             // 获取当前扫描场景的频率
-            var currentFrequency = frequency.FrequencyType == FrequencyTypeEnum.Fix ? frequency.FixedValue : frequency.RangeValueMax;
+            var currentFrequency = frequency.FrequencyType == FrequencyTypeEnum.Fixed ? frequency.FixedValue : frequency.RangeValueMax;
             // 匹配当前扫描场景的模式及频率对象
             var current = imageQualityDic.FirstOrDefault(x => x.Key.GetType().GetProperty("ModeName")?.GetValue(x.Key).ToString() == currentModeName
             && float.Parse(x.Key.GetType().GetProperty("CollectHz")?.GetValue(x.Key).ToString()) == currentFrequency);

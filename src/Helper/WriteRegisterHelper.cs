@@ -1,6 +1,5 @@
 using ChipCommon.Interfaces;
 using ChipCommon.Model;
-using Common.Controls.MessageBox;
 using LangStrResource;
 using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;

@@ -1,11 +1,9 @@
 using ChipCommon.Interfaces;
 using Nova.DMLayer.Common;
 using Nova.DMLayer.Object.ChipManager;
-using Nova.DMLayer.Config;
 using Nova.DMLayer.Object;
 using Nova.SampleFrameWork.Common;
 using Nova.SampleFrameWork.Log;
-using Nova.SampleFrameWork.Utilities.IO;
 namespace ChipCommon.Instances
 {
     public class UpdateCapabilityByJS : IUpdateCapability

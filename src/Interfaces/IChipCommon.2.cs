@@ -12,7 +12,7 @@ namespace ChipCommon.Interfaces
     /// This is the main contract of a chip plugin: its screens, its frequency list, its register
     /// tables and its extension data.
     /// </summary>
-    public interface IChipCommon
+    public partial interface IChipCommon
     {
         /// <summary>
         /// 驱动IC主界面

@@ -3,7 +3,7 @@ namespace ChipCommon.Interfaces
     /// <summary>
     /// 实现者需要序列化
     /// </summary>
-    public interface IChipCommon
+    public partial interface IChipCommon
     {
 
     }

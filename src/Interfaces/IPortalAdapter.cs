@@ -1,6 +1,5 @@
 using ChipCommon.Model;
 using Nova.DMLayer.Common;
-using Nova.DMLayer.Config;
 using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.ChipManager;
 using Nova.PDLayer.Plugins.ChipCommon;

@@ -7,12 +7,8 @@ namespace ChipCommon.Interfaces
     /// <summary>
     /// Changes are raised as a list, so one call can report several properties at once.
     /// </summary>
-    public interface IUCPropertyNotify
+    public partial interface IUCPropertyNotify
     {
-        Action<List<UCPropertyNotifyModel>> UCPropertyNotify { get; set; }
-
-        void SetUCPropertyValue(Register register);
-
         /// <summary>
         /// This takes the whole register list at once rather than a single register, unlike
         /// SetUCPropertyValue.

@@ -7,7 +7,7 @@ namespace ChipCommon.Interfaces
     /// <summary>
     /// 芯片特殊属性面板与芯片交互的特殊指令
     /// </summary>
-    public interface IUCPropertyNotify
+    public partial interface IUCPropertyNotify
     {
         /// <summary>
         /// 需要修改的寄存器值

@@ -19,16 +19,17 @@ namespace ChipCommon.Interfaces
         /// 数据范围限定在 0-255 之间
         /// </summary>
         B = 2,
+        V = 3,
+        All = 4,
         /// <summary>
         /// Not a channel; this value makes the handler resend the register to the panel without
         /// changing any bits.
         /// </summary>
-        None=3,
-        V = 4,
+        None = 5,
         /// <summary>
         /// Writes the same bits into R, G and B but leaves V unchanged.
         /// </summary>
-        RGB=5
+        RGB = 6
     }
 
     public class UCPropertyNotifyModel
