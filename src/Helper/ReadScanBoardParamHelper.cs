@@ -713,7 +713,7 @@ namespace ChipCommon.Helper
                 return;
             var byteChipRegGoupsData = readScanBoardParam.ChipRegGoupsData;
 
-            if (byteChipRegGoupsData.Length < ((regList.Count - 2) * 8))
+            if (byteChipRegGoupsData.Length < (regList.Count * 8))
                 return;
             for (int i = 0; i < regList.Count; i++)
             {

@@ -1,4 +1,5 @@
 using ChipCommon.Model;
+using Nova.DMLayer.Object;
 using Nova.DMLayer.Object.RegValue;
 using Nova.DMLayer.Object.ScanBoard;
 using System.Collections.Generic;
@@ -50,6 +51,49 @@ namespace ChipCommon.Tests
         public static byte[] Concat(params byte[][] parts)
         {
             return parts.SelectMany(part => part).ToArray();
+        }
+
+        /// <summary>
+        /// Coefficients of a fixed scene, with colour-gamut data whose original red point is (0.5, 0.25, 100.5).
+        /// </summary>
+        public static PreciseGrayscaleCoef Coefficients(float hz)
+        {
+            var gamut = new byte[256];
+            gamut[0] = 0x05;
+            gamut[0x11] = 0x80;
+            gamut[0x13] = 0x40;
+            gamut[0x14] = 100;
+            gamut[0x17] = 0x80;
+            return new PreciseGrayscaleCoef
+            {
+                FrequencyType = FrequencyTypeEnum.Fixed,
+                FixedValue = hz,
+                RangeValueMin = hz,
+                RangeValueMax = hz,
+                RGrayCoefData = new byte[] { 1, 1 },
+                GGrayCoefData = new byte[] { 2, 2 },
+                BGrayCoefData = new byte[] { 3, 3 },
+                Magnitude = new byte[] { 4, 4 },
+                ColorManageData = gamut,
+                IsHaveColorGamut = true,
+                IsHavePreciseGray = true
+            };
+        }
+
+        /// <summary>
+        /// A card whose selected mode "Normal" holds the given coefficient sets.
+        /// </summary>
+        public static ReceiverCard ImageEngineCard(params PreciseGrayscaleCoef[] coefficients)
+        {
+            var card = new ReceiverCard { Modes = new List<string> { "Normal" } };
+            card.MutiModeCalibrationInfo = new MutiModeCalibrationInfo
+            {
+                PreciseGrayscaleCoefsList = new List<OneMutiModePreciseGrayscaleCoef>
+                {
+                    new OneMutiModePreciseGrayscaleCoef { ModeName = "Normal", PreciseGrayscaleCoefsList = coefficients.ToList() }
+                }
+            };
+            return card;
         }
 
         private static uint Word(int i, int low)
