@@ -1,0 +1,151 @@
+using ChipCommon.Factory;
+using ChipCommon.Helper;
+using ChipCommon.Model;
+using Common.ImageQuality.CommonData;
+using Nova.DMLayer.Common.Data;
+using Nova.DMLayer.Object;
+using Nova.DMLayer.Object.ScanBoard;
+using PDLayer.Bin;
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+namespace ChipCommon.Tests
+{
+    /// <summary>
+    /// Image-engine packets of a scene, colour-gamut packets and the image-quality configuration of a card.
+    /// </summary>
+    public class ImageEnginePackageTests
+    {
+        public ImageEnginePackageTests()
+        {
+            Workspace.Enter();
+        }
+
+        private static readonly AddFrequencyModel Scene60 = new AddFrequencyModel { FrequencyType = FrequencyTypeEnum.Fixed, FixedValue = 60 };
+
+        private static PreciseGrayscaleCoef CoefficientsWithGreenLed()
+        {
+            var coef = Build.Coefficients(60);
+            coef.LEDColorGamnut = new ColorGamut
+            {
+                ColorItemList = new List<ColorItem> { new ColorItem { ColLedType = LedType.Green, LedCx = 0.3127, LedCy = 0.3290 } }
+            };
+            return coef;
+        }
+
+        private static int Temperature()
+        {
+            return (int)ColorManagerCoefConvert.GetTemperatureFromXY(0.3127, 0.3290).Item2;
+        }
+
+        [Fact]
+        public void PackageRequestsCarryTheCoefficientsThenTheGamutWithItsTemperature()
+        {
+            var packages = ImageEngineHelper.GetImageEnginePackage<PackageRequest>(Build.ImageEngineCard(CoefficientsWithGreenLed()), Scene60);
+
+            Assert.Equal(new uint[] { 76, 77, 78, 160, 55 }, packages.Select(p => p.TagAddr));
+            Assert.Equal(new[] { 0, 0, 0, 474, 768 }, packages.Select(p => p.Offset));
+            Assert.Equal(new[] { 50, 50, 50, 50, 1000 }, packages.Select(p => p.SleepTime));
+            Assert.Equal(new byte[] { 1, 2, 3, 4 }, packages.Take(4).Select(p => p.DataFour[0]));
+            var gamut = packages[4].DataFour;
+            Assert.Equal(100, gamut.Length);
+            Assert.Equal(new byte[] { 0x05, 0x05, 0x80 }, new[] { gamut[0], gamut[1], gamut[0x11] });
+            Assert.Equal(Temperature(), gamut[98] | gamut[99] << 8);
+        }
+
+        [Fact]
+        public void BlocksSkipEmptyCoefficientsAndEndWithTheGamutTrigger()
+        {
+            var coef = CoefficientsWithGreenLed();
+            coef.Magnitude = new byte[0];
+
+            var blocks = ImageEngineHelper.GetImageEnginePackage<Block>(Build.ImageEngineCard(coef), Scene60);
+
+            Assert.Equal(new uint[] { 0x21000000, 0x22000000, 0x23000000, 0x12000000, 0x01000011 }, blocks.Select(b => b.Address));
+            Assert.Equal(Temperature(), blocks[3].Data[98] | blocks[3].Data[99] << 8);
+            Assert.Equal(new byte[] { 0x0D }, blocks[4].Data);
+            Assert.Equal(500, blocks[4].SleepTime);
+        }
+
+        [Fact]
+        public void GamutOfAHundredBytesIsSentAsStoredAndShorterGamutGivesNoPackages()
+        {
+            var coef = Build.Coefficients(60);
+            coef.ColorManageData = coef.ColorManageData.Take(100).ToArray();
+            var packages = ImageEngineHelper.GetImageEnginePackage<PackageRequest>(Build.ImageEngineCard(coef), Scene60);
+            Assert.Same(coef.ColorManageData, packages[4].DataFour);
+            Assert.Equal(0, coef.ColorManageData[98]);
+
+            coef.ColorManageData = coef.ColorManageData.Take(99).ToArray();
+            Assert.Null(ImageEngineHelper.GetImageEnginePackage<PackageRequest>(Build.ImageEngineCard(coef), Scene60));
+
+            coef.IsHaveColorGamut = false;
+            Assert.Equal(4, ImageEngineHelper.GetImageEnginePackage<PackageRequest>(Build.ImageEngineCard(coef), Scene60).Count);
+        }
+
+        [Fact]
+        public void NoPackagesWithoutCoefficientsOrAMatchingSet()
+        {
+            var card = Build.ImageEngineCard(Build.Coefficients(60));
+
+            Assert.Null(ImageEngineHelper.GetImageEnginePackage<PackageRequest>(new ReceiverCard(), Scene60));
+            Assert.Null(ImageEngineHelper.GetImageEnginePackage<PackageRequest>(card, new AddFrequencyModel { FixedValue = 50 }));
+            card.Modes[0] = "Other";
+            Assert.Null(ImageEngineHelper.GetImageEnginePackage<PackageRequest>(card, Scene60));
+        }
+
+        [Fact]
+        public void ColourGamutPackagesSendTheFirstGamutOrTheDefault()
+        {
+            var withoutGamut = Build.Coefficients(50);
+            withoutGamut.IsHaveColorGamut = false;
+            var withGamut = Build.Coefficients(60);
+
+            var defaults = ImageEngineHelper.GetColorGamutPackageList<PackageRequest>(null).Single();
+            Assert.Equal(256, defaults.DataFour.Length);
+            Assert.Equal(new byte[] { 0xFF, 0x05, 0xFF }, defaults.DataFour.Take(3));
+            Assert.Equal(new[] { 55, 768, 2000, 100 }, new[] { (int)defaults.TagAddr, defaults.Offset, defaults.Timeout, defaults.AfterTimeout });
+
+            var blocks = ImageEngineHelper.GetColorGamutPackageList<Block>(new List<PreciseGrayscaleCoef> { withoutGamut, withGamut });
+            Assert.Same(withGamut.ColorManageData, blocks[0].Data);
+            Assert.Equal(new byte[] { 0x05, 0x05 }, blocks[0].Data.Take(2));
+            Assert.Equal(new uint[] { 0x12000000, 0x01000011 }, blocks.Select(b => b.Address));
+            Assert.Equal(new[] { 2000, 100 }, new[] { blocks[1].Timeout, blocks[1].AfterTimeout });
+
+            Assert.Empty(ImageEngineHelper.GetColorGamutPackageList<string>(null));
+        }
+
+        [Fact]
+        public void ConfigIsReadFromJsonOrTakenAsItIs()
+        {
+            var card = Build.ImageEngineCard(Build.Coefficients(60));
+            ReadScanBoardParamHelper.ConvertImageEngineInfoToReceiverCard(ImageEngineReadBackTests.ReadParam(), card);
+
+            var fromJson = ImageEngineHelper.GetConfigByJson(card).Single();
+            Assert.Equal("Normal", fromJson.Key.ModeName);
+            Assert.Equal(60f, fromJson.Key.CollectHz);
+            Assert.Equal(new byte[] { 2, 2 }, fromJson.Value.FineGrayInfo.GGrayCoeffs);
+
+            card.ChipListImageQuality = new Dictionary<object, object> { { fromJson.Key, fromJson.Value } };
+            var live = ImageEngineHelper.GetConfigByJson(card).Single();
+            Assert.Same(fromJson.Key, live.Key);
+            Assert.Same(fromJson.Value, live.Value);
+        }
+
+        [Fact]
+        public void GrayCoefficientsAreCroppedForTheSceneOfTheSelectedMode()
+        {
+            var card = Build.ImageEngineCard(Build.Coefficients(60));
+            card.ConstData.CapabilityParam.GrayDepth = 16;
+            card.ConstData.CapabilityParam.MaxGamma = 65535;
+            ReadScanBoardParamHelper.ConvertImageEngineInfoToReceiverCard(ImageEngineReadBackTests.ReadParam(), card);
+
+            var range = new AddFrequencyModel { FrequencyType = FrequencyTypeEnum.Range, RangeValueMin = 50, RangeValueMax = 60 };
+            var cropped = ImageEngineHelper.CroppingGrayCoefficient(card, range);
+            Assert.Equal(new byte[] { 1, 2, 3, 4 }, new[] { cropped.Item1[0], cropped.Item2[0], cropped.Item3[0], cropped.Item4[0] });
+
+            Assert.Null(ImageEngineHelper.CroppingGrayCoefficient(card, new AddFrequencyModel { FixedValue = 50 }).Item1);
+        }
+    }
+}
