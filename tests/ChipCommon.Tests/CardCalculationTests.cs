@@ -12,11 +12,6 @@ namespace ChipCommon.Tests
     /// </summary>
     public class CardCalculationTests
     {
-        public CardCalculationTests()
-        {
-            Workspace.Enter();
-        }
-
         private static ReceiverCard Card(ModuleScreenDriverType driver)
         {
             var card = new ReceiverCard();

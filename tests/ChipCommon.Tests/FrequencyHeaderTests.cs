@@ -10,11 +10,6 @@ namespace ChipCommon.Tests
     /// </summary>
     public class FrequencyHeaderTests
     {
-        public FrequencyHeaderTests()
-        {
-            Workspace.Enter();
-        }
-
         /// <summary>
         /// A 32-byte third-version header: divisors of the 125 MHz clock 2,500,000 (50 Hz) and 1,000,000 (125 Hz).
         /// </summary>

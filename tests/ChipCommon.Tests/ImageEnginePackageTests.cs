@@ -17,12 +17,10 @@ namespace ChipCommon.Tests
     /// </summary>
     public class ImageEnginePackageTests
     {
-        public ImageEnginePackageTests()
+        private static AddFrequencyModel Scene60()
         {
-            Workspace.Enter();
+            return new AddFrequencyModel { FrequencyType = FrequencyTypeEnum.Fixed, FixedValue = 60 };
         }
-
-        private static readonly AddFrequencyModel Scene60 = new AddFrequencyModel { FrequencyType = FrequencyTypeEnum.Fixed, FixedValue = 60 };
 
         private static PreciseGrayscaleCoef CoefficientsWithGreenLed()
         {
@@ -42,7 +40,7 @@ namespace ChipCommon.Tests
         [Fact]
         public void PackageRequestsCarryTheCoefficientsThenTheGamutWithItsTemperature()
         {
-            var packages = ImageEngineHelper.GetImageEnginePackage<PackageRequest>(Build.ImageEngineCard(CoefficientsWithGreenLed()), Scene60);
+            var packages = ImageEngineHelper.GetImageEnginePackage<PackageRequest>(Build.ImageEngineCard(CoefficientsWithGreenLed()), Scene60());
 
             Assert.Equal(new uint[] { 76, 77, 78, 160, 55 }, packages.Select(p => p.TagAddr));
             Assert.Equal(new[] { 0, 0, 0, 474, 768 }, packages.Select(p => p.Offset));
@@ -60,7 +58,7 @@ namespace ChipCommon.Tests
             var coef = CoefficientsWithGreenLed();
             coef.Magnitude = new byte[0];
 
-            var blocks = ImageEngineHelper.GetImageEnginePackage<Block>(Build.ImageEngineCard(coef), Scene60);
+            var blocks = ImageEngineHelper.GetImageEnginePackage<Block>(Build.ImageEngineCard(coef), Scene60());
 
             Assert.Equal(new uint[] { 0x21000000, 0x22000000, 0x23000000, 0x12000000, 0x01000011 }, blocks.Select(b => b.Address));
             Assert.Equal(Temperature(), blocks[3].Data[98] | blocks[3].Data[99] << 8);
@@ -73,15 +71,15 @@ namespace ChipCommon.Tests
         {
             var coef = Build.Coefficients(60);
             coef.ColorManageData = coef.ColorManageData.Take(100).ToArray();
-            var packages = ImageEngineHelper.GetImageEnginePackage<PackageRequest>(Build.ImageEngineCard(coef), Scene60);
+            var packages = ImageEngineHelper.GetImageEnginePackage<PackageRequest>(Build.ImageEngineCard(coef), Scene60());
             Assert.Same(coef.ColorManageData, packages[4].DataFour);
             Assert.Equal(0, coef.ColorManageData[98]);
 
             coef.ColorManageData = coef.ColorManageData.Take(99).ToArray();
-            Assert.Null(ImageEngineHelper.GetImageEnginePackage<PackageRequest>(Build.ImageEngineCard(coef), Scene60));
+            Assert.Null(ImageEngineHelper.GetImageEnginePackage<PackageRequest>(Build.ImageEngineCard(coef), Scene60()));
 
             coef.IsHaveColorGamut = false;
-            Assert.Equal(4, ImageEngineHelper.GetImageEnginePackage<PackageRequest>(Build.ImageEngineCard(coef), Scene60).Count);
+            Assert.Equal(4, ImageEngineHelper.GetImageEnginePackage<PackageRequest>(Build.ImageEngineCard(coef), Scene60()).Count);
         }
 
         [Fact]
@@ -89,10 +87,10 @@ namespace ChipCommon.Tests
         {
             var card = Build.ImageEngineCard(Build.Coefficients(60));
 
-            Assert.Null(ImageEngineHelper.GetImageEnginePackage<PackageRequest>(new ReceiverCard(), Scene60));
+            Assert.Null(ImageEngineHelper.GetImageEnginePackage<PackageRequest>(new ReceiverCard(), Scene60()));
             Assert.Null(ImageEngineHelper.GetImageEnginePackage<PackageRequest>(card, new AddFrequencyModel { FixedValue = 50 }));
             card.Modes[0] = "Other";
-            Assert.Null(ImageEngineHelper.GetImageEnginePackage<PackageRequest>(card, Scene60));
+            Assert.Null(ImageEngineHelper.GetImageEnginePackage<PackageRequest>(card, Scene60()));
         }
 
         [Fact]

@@ -18,11 +18,6 @@ namespace ChipCommon.Tests
     /// </summary>
     public class ImageEngineReadBackTests
     {
-        public ImageEngineReadBackTests()
-        {
-            Workspace.Enter();
-        }
-
         /// <summary>
         /// Read-back blocks with every image-quality flag set: 22 bit (0x15 at 412), gray scale, bit depth 14,
         /// start gray levels 1, 2 and 3, colour-temperature speed-up.

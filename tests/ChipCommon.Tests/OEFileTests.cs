@@ -25,7 +25,6 @@ namespace ChipCommon.Tests
 
         public OEFileTests()
         {
-            Workspace.Enter();
             Write("GrayTable16237DS.bin", new List<GrayScaleInfoBase> { Table(16, 32, Table16237DS) });
             Write("GrayTable9868A.bin", new List<GrayScaleInfoBase> { Table(14, 16, new[,] { { 40, 1 }, { 20, 0 } }) });
         }

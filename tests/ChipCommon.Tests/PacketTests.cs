@@ -13,11 +13,6 @@ namespace ChipCommon.Tests
     /// </summary>
     public class PacketTests
     {
-        public PacketTests()
-        {
-            Workspace.Enter();
-        }
-
         private static void Select(EquipmentConnectionMode mode)
         {
             Singleton.NormalSingleton<SelectedEquipmentManager>.Instance.SelectedEquipmentConnectionMode = mode;

@@ -10,11 +10,6 @@ namespace ChipCommon.Tests
     /// </summary>
     public class RegisterBytesTests
     {
-        public RegisterBytesTests()
-        {
-            Workspace.Enter();
-        }
-
         [Fact]
         public void GroupBytesHoldEightOrSixLittleEndianBytesPerRegister()
         {

@@ -11,11 +11,6 @@ namespace ChipCommon.Tests
     /// </summary>
     public class RegisterReadBackTests
     {
-        public RegisterReadBackTests()
-        {
-            Workspace.Enter();
-        }
-
         private static void AssertRegisters(int count, System.Collections.Generic.List<ChipCommon.Model.Register> registers)
         {
             Assert.Equal(ChipRegisterHelper.GetSpecialGroupBytes(Build.Registers(count)), ChipRegisterHelper.GetSpecialGroupBytes(registers));

@@ -11,11 +11,6 @@ namespace ChipCommon.Tests
     /// </summary>
     public class RegisterWriteTests
     {
-        public RegisterWriteTests()
-        {
-            Workspace.Enter();
-        }
-
         /// <summary>
         /// Bits 7 to 4 of register 1 get 0xA in the channels the type names; bits 3 to 0 keep 0x1 and the rest 0x1000.
         /// </summary>
