@@ -1,6 +1,8 @@
 using ChipCommon.Helper;
+using ChipCommon.Model;
 using Nova.DMLayer.Object.RegValue;
 using System;
+using System.Collections.Generic;
 using Xunit;
 using static Nova.DMLayer.Object.Cabinet.CabinetConvertHelper;
 
@@ -11,7 +13,7 @@ namespace ChipCommon.Tests
     /// </summary>
     public class RegisterReadBackTests
     {
-        private static void AssertRegisters(int count, System.Collections.Generic.List<ChipCommon.Model.Register> registers)
+        private static void AssertRegisters(int count, List<Register> registers)
         {
             Assert.Equal(ChipRegisterHelper.GetSpecialGroupBytes(Build.Registers(count)), ChipRegisterHelper.GetSpecialGroupBytes(registers));
         }
@@ -127,7 +129,7 @@ namespace ChipCommon.Tests
         [Fact]
         public void BytesFillRAndGAndBAndVOnlyFromEightBytes()
         {
-            var register = new ChipCommon.Model.Register();
+            var register = new Register();
             var group = new RegValueGroup();
 
             ReadScanBoardParamHelper.BytesToRegister(new byte[] { 0x11, 1, 0x22, 1, 0x33, 1 }, register);
