@@ -50,9 +50,11 @@ namespace ChipCommon.Factory
                     // the next line throws and the catch returns null.
                     oneMutiModePreGrayScale = receiver.MutiModeCalibrationInfo?.PreciseGrayscaleCoefsList.Find(item => item.ModeName == receiver.Modes[receiver.SelectChipModelIndex]);
 
-                    // The coefficient set is matched by FixedValue only, even for range-type
-                    // scenes.
-                    PreciseGrayscaleCoef oneFrequencyPreGrayScale = oneMutiModePreGrayScale.PreciseGrayscaleCoefsList?.Find(item => item.FixedValue == frequency.FixedValue);
+                    // The coefficient set is matched by the scene's type, then by its fixed value
+                    // or by its range.
+                    PreciseGrayscaleCoef oneFrequencyPreGrayScale = oneMutiModePreGrayScale.PreciseGrayscaleCoefsList?.Find(item => item.FrequencyType == frequency.FrequencyType
+                        && (frequency.FrequencyType == FrequencyTypeEnum.Fixed ? item.FixedValue == frequency.FixedValue
+                        : item.RangeValueMin == frequency.RangeValueMin && item.RangeValueMax == frequency.RangeValueMax));
 
                     byte[] grayCoef1Data = oneFrequencyPreGrayScale?.RGrayCoefData;
                     byte[] grayCoef2Data = oneFrequencyPreGrayScale?.GGrayCoefData;

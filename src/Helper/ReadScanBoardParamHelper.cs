@@ -95,9 +95,9 @@ namespace ChipCommon.Helper
             addFrequencyModel.RangeValueMin = float.Parse(lowerfrequency.ToString("f2"));
             // Type 1 maps to Fixed; types 2 and 3 both map to Range.
             addFrequencyModel.FrequencyType = (FrequencyTypeEnum)((int)(headData[1] == 1 ? FrequencyTypeEnum.Fixed : FrequencyTypeEnum.Range));
-            // Only a fixed header gets a FixedValue, and it takes the upper frequency. Range
-            // headers leave it at 0.
-            addFrequencyModel.FixedValue = headData[1] == 1 ? upperfrequency : 0;
+            // Only a fixed header gets a FixedValue, and it takes the upper frequency rounded as
+            // the bounds are. Range headers leave it at 0.
+            addFrequencyModel.FixedValue = headData[1] == 1 ? addFrequencyModel.RangeValueMax : 0;
             return true;
         }
 

@@ -145,5 +145,41 @@ namespace ChipCommon.Tests
 
             Assert.Null(ImageEngineHelper.CroppingGrayCoefficient(card, new AddFrequencyModel { FixedValue = 50 }).Item1);
         }
+
+        [Fact]
+        public void FixedSixtyHertzHeaderFindsItsCoefficientsWhenCroppedAndWhenSent()
+        {
+            // Both divisors are 2,083,333 (0x1FCA05): 125 MHz / 2,083,333 is 60.0000114 Hz.
+            var head = new byte[32];
+            head[0] = 3; head[1] = 1;
+            head[2] = head[5] = 0x05; head[3] = head[6] = 0xCA; head[4] = head[7] = 0x1F;
+            Assert.True(ReadScanBoardParamHelper.VertifyAutoFre3Head(head, out AddFrequencyModel scene));
+            Assert.Equal(60f, scene.FixedValue);
+
+            var data = Build.Coefficients(60);
+            var coef = ReadScanBoardParamHelper.ConvertImageEngineData(scene, data.RGrayCoefData, data.GGrayCoefData, data.BGrayCoefData, data.Magnitude, data.ColorManageData);
+            var card = Build.ImageEngineCard(coef);
+            card.ConstData.CapabilityParam.GrayDepth = 16;
+            card.ConstData.CapabilityParam.MaxGamma = 65535;
+            ReadScanBoardParamHelper.ConvertImageEngineInfoToReceiverCard(ImageEngineReadBackTests.ReadParam(), card);
+
+            Assert.NotNull(ImageEngineHelper.CroppingGrayCoefficient(card, scene).Item1);
+            Assert.NotNull(ImageEngineHelper.GetImageEnginePackage<PackageRequest>(card, scene));
+        }
+
+        [Fact]
+        public void EachRangeSceneIsSentItsOwnCoefficients()
+        {
+            var low = Build.Coefficients(0);
+            var high = Build.Coefficients(0);
+            low.FrequencyType = high.FrequencyType = FrequencyTypeEnum.Range;
+            low.RangeValueMin = 60; low.RangeValueMax = high.RangeValueMin = 125; high.RangeValueMax = 240;
+            high.RGrayCoefData = new byte[] { 7, 7 };
+            var scene = new AddFrequencyModel { FrequencyType = FrequencyTypeEnum.Range, RangeValueMin = 125, RangeValueMax = 240 };
+
+            var packages = ImageEngineHelper.GetImageEnginePackage<PackageRequest>(Build.ImageEngineCard(low, high), scene);
+
+            Assert.Same(high.RGrayCoefData, packages[0].DataFour);
+        }
     }
 }
