@@ -17,8 +17,8 @@ namespace ChipCommon.Helper
 
             var shiftUnitCount = scanBdProperty.ConstData.CabinetConstructionInfo.GetMaxSumOfScanPointInGroup();
             // Only the first module is checked; for FM6483 the scan-point count is multiplied by
-            // SerialColorNum, e.g. 32 points with 3 serial colors gives 96.
-            if (scanBdProperty.ConstData.CabinetConstructionInfo.ModuleInfos[0].ScreenDriverType == ModuleScreenDriverType.FM6483)
+            // SerialColorNum, e.g. 32 points with 3 serial colors gives 96. No module leaves it as it is.
+            if (scanBdProperty.ConstData.CabinetConstructionInfo.ModuleInfos?.ElementAtOrDefault(0)?.ScreenDriverType == ModuleScreenDriverType.FM6483)
             {
                 int schem = scanBdProperty.ConstData.CabinetConstructionInfo.ModuleInfos[0].SerialColorNum;
                 shiftUnitCount = schem * shiftUnitCount;

@@ -94,7 +94,7 @@ namespace ChipCommon.Helper
             }
             // Only frequencies absent from the fixed table are ranked, so each gets an index that
             // stays stable however FrequencyDefaults is ordered.
-            var listDefault = chipCommon.FrequencyDefaults.Where(item => !listKeys.Contains(item.FixedValue)).OrderBy(t => t.FixedValue).ToList();
+            var listDefault = chipCommon.FrequencyDefaults?.Where(item => !listKeys.Contains(item.FixedValue)).OrderBy(t => t.FixedValue).ToList();
 
             // If FrequencyDefaults is null or SelectIndex is out of range the result stays 0,
             // which is the same as the 24M offset.

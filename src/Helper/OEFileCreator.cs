@@ -1179,13 +1179,12 @@ namespace ChipCommon.Helper
         }
 
         /// <summary>
-        /// Skips the first two entries and starts from 1, so a table with no qualifying width
-        /// beyond them gives 1.
+        /// Widest power-of-two width of all entries; starts from 1, so a table with none gives 1.
         /// </summary>
         private static int GetMaxOEOfBZone(GrayScaleInfoBase temp)
         {
             int result = 1;
-            for (int i = 2; i < temp.GrayBitInfoList.Count; i++)
+            for (int i = 0; i < temp.GrayBitInfoList.Count; i++)
             {
                 if (IsBelongToBZone(temp.GrayBitInfoList[i].OeWidthValue) && temp.GrayBitInfoList[i].OeWidthValue > result)
                 {

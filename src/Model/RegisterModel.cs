@@ -71,9 +71,8 @@ namespace ChipCommon.Model
             }
             foreach (var item in register)
             {
-                // Return, not continue: the first out-of-range index drops it and every later item
-                // in the batch.
-                if (item.Index > Registers.Count - 1) { return; }
+                // An out-of-range index drops that item only; later items in the batch still apply.
+                if (item.Index > Registers.Count - 1) { continue; }
                 if (item.RGBType == RGBType.R)
                 {
                     if (item.Index < Registers.Count)

@@ -24,6 +24,7 @@ namespace ChipCommon.Tests
         {
             Assert.Equal(192, ChipCaculatorHelper.GetShiftUnitCount(Card(ModuleScreenDriverType.FM6483)));
             Assert.Equal(64, ChipCaculatorHelper.GetShiftUnitCount(Card((ModuleScreenDriverType)(-1))));
+            Assert.Equal(0, ChipCaculatorHelper.GetShiftUnitCount(new ReceiverCard()));
             Assert.Equal(0, ChipCaculatorHelper.GetShiftUnitCount(null));
         }
 

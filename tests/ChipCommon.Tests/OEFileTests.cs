@@ -25,7 +25,7 @@ namespace ChipCommon.Tests
 
         public OEFileTests()
         {
-            Write("GrayTable16237DS.bin", new List<GrayScaleInfoBase> { Table(16, 32, Table16237DS) });
+            Write("GrayTable16237DS.bin", new List<GrayScaleInfoBase> { Table(16, 32, Table16237DS), Table(14, 32, new[,] { { 128, 3 }, { 96, 2 }, { 64, 2 }, { 32, 1 } }) });
             Write("GrayTable9868A.bin", new List<GrayScaleInfoBase> { Table(14, 16, new[,] { { 40, 1 }, { 20, 0 } }) });
         }
 
@@ -67,6 +67,8 @@ namespace ChipCommon.Tests
             Assert.Equal(1, OEFileCreator.GetPartNumOfZoneB(16, 32, chip));
             Assert.Equal(3, OEFileCreator.GetMaxWeightOfHighPartFromAZone(16, 32, chip));
             Assert.Equal(2, OEFileCreator.GetMaxWeightOfHighPartFromBZone(16, 32, chip));
+            // The widest power of two, 128, is the first entry: 32 is two halvings below it.
+            Assert.Equal(2, OEFileCreator.GetMaxWeightOfHighPartFromBZone(14, 32, chip));
             Assert.Equal(16, OEFileCreator.GetMinOEFromBZone(16, 32, chip));
             Assert.Equal(12, OEFileCreator.GetMinOEFromAZone(16, 32, chip));
         }
