@@ -44,11 +44,11 @@ namespace ChipCommon.Helper
             highPartList.Add(grayScaleInfo.GrayBitInfoList[0].OeWidthValue);
             // The first entry's width also lands in highPartList, so Contains checks on it always
             // succeed even though the loops below start at index 1.
-            if (Get2Falg(grayScaleInfo.GrayBitInfoList[0].OeWidthValue))
+            if (IsPowerOfTwo(grayScaleInfo.GrayBitInfoList[0].OeWidthValue))
             {
                 for (int i = 1; i < grayScaleInfo.GrayBitInfoList.Count; i++)
                 {
-                    if (Get2Falg(grayScaleInfo.GrayBitInfoList[i].OeWidthValue))
+                    if (IsPowerOfTwo(grayScaleInfo.GrayBitInfoList[i].OeWidthValue))
                     {
                         highPartList.Add(grayScaleInfo.GrayBitInfoList[i].OeWidthValue);
                     }
@@ -62,7 +62,7 @@ namespace ChipCommon.Helper
             {
                 for (int i = 1; i < grayScaleInfo.GrayBitInfoList.Count; i++)
                 {
-                    if (!Get2Falg(grayScaleInfo.GrayBitInfoList[i].OeWidthValue))
+                    if (!IsPowerOfTwo(grayScaleInfo.GrayBitInfoList[i].OeWidthValue))
                     {
                         highPartList.Add(grayScaleInfo.GrayBitInfoList[i].OeWidthValue);
                     }
@@ -79,7 +79,7 @@ namespace ChipCommon.Helper
         /// True for powers of two and also for zero, since 0 &amp; -1 is 0. Negative numbers are
         /// rejected first so they never count.
         /// </summary>
-        private static bool Get2Falg(int num)
+        private static bool IsPowerOfTwo(int num)
         {
             if (num < 0) return false;
             return ((num & (num - 1)) == 0);
@@ -128,7 +128,7 @@ namespace ChipCommon.Helper
         {
             GrayScaleInfoBase grayScaleInfo;
             int result = 0;
-            if (GetGraySacleInfo(grayDepth, subFields, chip, out grayScaleInfo))
+            if (GetGrayScaleInfo(grayDepth, subFields, chip, out grayScaleInfo))
             {
                 List<int> highPartList;
                 List<int> lowPartList;
@@ -161,7 +161,7 @@ namespace ChipCommon.Helper
             lowBitInfo = new GrayScaleInfo.GrayBitInfo();
 
             GrayScaleInfoBase temp = null;
-            if (GetGraySacleInfo(grayDepth, subFields, chip, out temp))
+            if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 // Assumes a matched table holds at least two entries.
                 highBitInfo = temp.GrayBitInfoList[0];
@@ -187,7 +187,7 @@ namespace ChipCommon.Helper
         /// Returns the first stored entry whose gray bit and part count both match. On no match it
         /// returns false, and temp is an empty instance, never null.
         /// </summary>
-        private static bool GetGraySacleInfo(int grayDepth, int subFields, ModuleChipType chip, out GrayScaleInfoBase temp)
+        private static bool GetGrayScaleInfo(int grayDepth, int subFields, ModuleChipType chip, out GrayScaleInfoBase temp)
         {
             // The file is deserialized again on every call, so each public getter rereads it from
             // disk.
@@ -245,7 +245,7 @@ namespace ChipCommon.Helper
         {
             GrayScaleInfoBase temp;
             List<int> zoneBgrayDepth = new List<int>();
-            if (GetGraySacleInfo(grayDepth, subFields, chip, out temp))
+            if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 List<int> highPartList;
                 List<int> lowPartList;
@@ -270,7 +270,7 @@ namespace ChipCommon.Helper
         {
             GrayScaleInfoBase temp;
             List<int> zoneBgrayDepth = new List<int>();
-            if (GetGraySacleInfo(grayDepth, subFields, chip, out temp))
+            if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 List<int> highPartList;
                 List<int> lowPartList;
@@ -297,7 +297,7 @@ namespace ChipCommon.Helper
         {
             int result = 0;
             GrayScaleInfoBase temp;
-            if (GetGraySacleInfo(grayDepth, subFields, chip, out temp))
+            if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 result = temp.GrayBitInfoList[0].OeWidthValue;
                 List<int> highPartList;
@@ -324,7 +324,7 @@ namespace ChipCommon.Helper
         {
             int result = 0;
             GrayScaleInfoBase temp;
-            if (GetGraySacleInfo(grayDepth, subFields, chip, out temp))
+            if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 result = temp.GrayBitInfoList[0].OeWidthValue;
                 List<int> highPartList;
@@ -353,7 +353,7 @@ namespace ChipCommon.Helper
             int result = 0;
 
             GrayScaleInfoBase temp;
-            if (GetGraySacleInfo(grayDepth, subFields, chip, out temp))
+            if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 List<int> highPartList;
                 List<int> lowPartList;
@@ -379,7 +379,7 @@ namespace ChipCommon.Helper
             int minWeight = 0;
             int result = 0;
             GrayScaleInfoBase temp;
-            if (GetGraySacleInfo(grayDepth, subFields, chip, out temp))
+            if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 List<int> highPartList;
                 List<int> lowPartList;
@@ -802,7 +802,7 @@ namespace ChipCommon.Helper
                 // DataC or DataD. Example: a first DataC of 8 over a DataC of 2 gives 2. Most
                 // terms divide integers before taking the log, so a ratio of 3 gives 1, and a zero
                 // divisor throws.
-                int divicis = dataList[0].DataC;
+                int firstDataC = dataList[0].DataC;
                 for (int j = 0; j < dataList.Count; j++)
                 {
                     if (j < 128)//地址0到255  前128个OE
@@ -811,21 +811,21 @@ namespace ChipCommon.Helper
                         // nothing divides by zero.
                         if (dataList[j].DataD != 0)
                         {
-                            OEData[4 * j] = (byte)((dataList[j].DataA & 0x0f) << 4 | ((int)Math.Log(divicis / dataList[j].DataC, 2) & 0x0f));
-                            OEData[4 * j + 1] = (byte)(((int)Math.Log(divicis / dataList[j].DataC, 2) & 0x0f) << 4 | ((int)Math.Log(divicis / dataList[j].DataD, 2) & 0x0f));
+                            OEData[4 * j] = (byte)((dataList[j].DataA & 0x0f) << 4 | ((int)Math.Log(firstDataC / dataList[j].DataC, 2) & 0x0f));
+                            OEData[4 * j + 1] = (byte)(((int)Math.Log(firstDataC / dataList[j].DataC, 2) & 0x0f) << 4 | ((int)Math.Log(firstDataC / dataList[j].DataD, 2) & 0x0f));
                             // This term casts to double before dividing, so a ratio of 3 gives
                             // log2(3), which truncates to 1, the same as the integer terms. It
                             // still differs from them for a zero divisor.
-                            OEData[4 * j + 2] = (byte)((dataList[j].DataB & 0x0f) << 4 | ((int)Math.Log((double)divicis / dataList[j].DataD, 2) & 0x0f));
-                            OEData[4 * j + 3] = (byte)(((int)Math.Log(divicis / dataList[j].DataC, 2) & 0x0f) << 4 | ((int)Math.Log(divicis / dataList[j].DataD, 2) & 0x0f));
+                            OEData[4 * j + 2] = (byte)((dataList[j].DataB & 0x0f) << 4 | ((int)Math.Log((double)firstDataC / dataList[j].DataD, 2) & 0x0f));
+                            OEData[4 * j + 3] = (byte)(((int)Math.Log(firstDataC / dataList[j].DataC, 2) & 0x0f) << 4 | ((int)Math.Log(firstDataC / dataList[j].DataD, 2) & 0x0f));
 
                         }
                         else
                         {
-                            OEData[4 * j] = (byte)((dataList[j].DataA & 0x0f) << 4 | ((int)Math.Log(divicis / dataList[j].DataC, 2) & 0x0f));
-                            OEData[4 * j + 1] = (byte)(((int)Math.Log(divicis / dataList[j].DataC, 2) & 0x0f) << 4 | 0x0f);
+                            OEData[4 * j] = (byte)((dataList[j].DataA & 0x0f) << 4 | ((int)Math.Log(firstDataC / dataList[j].DataC, 2) & 0x0f));
+                            OEData[4 * j + 1] = (byte)(((int)Math.Log(firstDataC / dataList[j].DataC, 2) & 0x0f) << 4 | 0x0f);
                             OEData[4 * j + 2] = (byte)((dataList[j].DataB & 0x0f) << 4 | 0x0f);
-                            OEData[4 * j + 3] = (byte)(((int)Math.Log(divicis / dataList[j].DataC, 2) & 0x0f) << 4 | 0x0f);
+                            OEData[4 * j + 3] = (byte)(((int)Math.Log(firstDataC / dataList[j].DataC, 2) & 0x0f) << 4 | 0x0f);
                         }
                     }
                     else//后面的OE  一个地址对应扫描线中从第0个到第7个扫描线的OE表，每个值用4bit表示一个扫描线OE
@@ -835,16 +835,16 @@ namespace ChipCommon.Helper
                         // above would write past the 1024 bytes.
                         if (dataList[j].DataD != 0)
                         {
-                            OEData[4 * j] = (byte)(((int)Math.Log(divicis / dataList[j].DataC, 2) & 0x0f) << 4 | ((int)Math.Log(divicis / dataList[j].DataD, 2) & 0x0f));
-                            OEData[4 * j + 1] = (byte)((dataList[j].DataA & 0x0f) << 4 | ((int)Math.Log(divicis / dataList[j].DataC, 2) & 0x0f));
-                            OEData[4 * j + 2] = (byte)(((int)Math.Log(divicis / dataList[j].DataC, 2) & 0x0f) << 4 | ((int)Math.Log(divicis / dataList[j].DataD, 2) & 0x0f));
-                            OEData[4 * j + 3] = (byte)((dataList[j].DataB & 0x0f) << 4 | ((int)Math.Log(divicis / dataList[j].DataD, 2) & 0x0f));
+                            OEData[4 * j] = (byte)(((int)Math.Log(firstDataC / dataList[j].DataC, 2) & 0x0f) << 4 | ((int)Math.Log(firstDataC / dataList[j].DataD, 2) & 0x0f));
+                            OEData[4 * j + 1] = (byte)((dataList[j].DataA & 0x0f) << 4 | ((int)Math.Log(firstDataC / dataList[j].DataC, 2) & 0x0f));
+                            OEData[4 * j + 2] = (byte)(((int)Math.Log(firstDataC / dataList[j].DataC, 2) & 0x0f) << 4 | ((int)Math.Log(firstDataC / dataList[j].DataD, 2) & 0x0f));
+                            OEData[4 * j + 3] = (byte)((dataList[j].DataB & 0x0f) << 4 | ((int)Math.Log(firstDataC / dataList[j].DataD, 2) & 0x0f));
                         }
                         else
                         {
-                            OEData[4 * j] = (byte)(((int)Math.Log(divicis / dataList[j].DataC, 2) & 0x0f) << 4 | 0x0f);
-                            OEData[4 * j + 1] = (byte)((dataList[j].DataA & 0x0f) << 4 | ((int)Math.Log(divicis / dataList[j].DataC, 2) & 0x0f));
-                            OEData[4 * j + 2] = (byte)(((int)Math.Log(divicis / dataList[j].DataC, 2) & 0x0f) << 4 | 0x0f);
+                            OEData[4 * j] = (byte)(((int)Math.Log(firstDataC / dataList[j].DataC, 2) & 0x0f) << 4 | 0x0f);
+                            OEData[4 * j + 1] = (byte)((dataList[j].DataA & 0x0f) << 4 | ((int)Math.Log(firstDataC / dataList[j].DataC, 2) & 0x0f));
+                            OEData[4 * j + 2] = (byte)(((int)Math.Log(firstDataC / dataList[j].DataC, 2) & 0x0f) << 4 | 0x0f);
                             OEData[4 * j + 3] = (byte)((dataList[j].DataB & 0x0f) << 4 | 0x0f);
                         }
                     }
@@ -880,7 +880,7 @@ namespace ChipCommon.Helper
             byte low2bitsZoneWeight = 0;
             byte flag0 = 0;
             byte flag1 = 3;
-            if (GetGraySacleInfo(grayDepth, subFields, chip, out temp))
+            if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 result = new byte[temp.GrayBitInfoList.Count * 2];
 
@@ -1063,7 +1063,7 @@ namespace ChipCommon.Helper
             int result = 0;
 
             GrayScaleInfoBase temp;
-            if (GetGraySacleInfo(grayDepth, subFields, chip, out temp))
+            if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 for (int i = 0; i < temp.GrayBitInfoList.Count; i++)
                 {
@@ -1080,26 +1080,26 @@ namespace ChipCommon.Helper
         {
             int minWeight = GetMinOEFromBZone(grayDepth, subFields, chip);
             int result = 0;
-            int temp2 = 0;
+            int partNum = 0;
             GrayScaleInfoBase temp = new GrayScaleInfoBase();
-            if (GetGraySacleInfo(grayDepth, subFields, chip, out temp))
+            if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 for (int i = 0; i < temp.GrayBitInfoList.Count; i++)
                 {
                     if (IsBelongToBZone(temp.GrayBitInfoList[i].OeWidthValue) && temp.GrayBitInfoList[i].GrayBit == result)
                     {
-                        temp2++;
+                        partNum++;
                     }
                 }
             }
-            return temp2;
+            return partNum;
         }
 
         public static int GetMaxWeightOfHighPartFromAZone(int grayDepth, int subFields, ModuleChipType chip)
         {
             int result = 0;
             GrayScaleInfoBase temp = new GrayScaleInfoBase();
-            if (GetGraySacleInfo(grayDepth, subFields, chip, out temp))
+            if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 int maxOE = temp.GrayBitInfoList[0].OeWidthValue;
                 for (int i = 0; i < temp.GrayBitInfoList.Count; i++)
@@ -1121,7 +1121,7 @@ namespace ChipCommon.Helper
         {
             int result = 0;
             GrayScaleInfoBase temp = new GrayScaleInfoBase();
-            if (GetGraySacleInfo(grayDepth, subFields, chip, out temp))
+            if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 int maxOE = GetMaxOEOfBZone(temp);
                 for (int i = 0; i < temp.GrayBitInfoList.Count; i++)
@@ -1143,7 +1143,7 @@ namespace ChipCommon.Helper
         {
             int result = 0;
             GrayScaleInfoBase temp;
-            if (GetGraySacleInfo(grayDepth, subFields, chip, out temp))
+            if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 result = temp.GrayBitInfoList[0].OeWidthValue;
                 for (int i = 0; i < temp.GrayBitInfoList.Count; i++)
@@ -1164,7 +1164,7 @@ namespace ChipCommon.Helper
         {
             int result = 0;
             GrayScaleInfoBase temp;
-            if (GetGraySacleInfo(grayDepth, subFields, chip, out temp))
+            if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 result = temp.GrayBitInfoList[0].OeWidthValue;
                 for (int i = 0; i < temp.GrayBitInfoList.Count; i++)
