@@ -20,8 +20,8 @@ namespace ChipCommon.Helper
             // SerialColorNum, e.g. 32 points with 3 serial colors gives 96. No module leaves it as it is.
             if (scanBdProperty.ConstData.CabinetConstructionInfo.ModuleInfos?.ElementAtOrDefault(0)?.ScreenDriverType == ModuleScreenDriverType.FM6483)
             {
-                int schem = scanBdProperty.ConstData.CabinetConstructionInfo.ModuleInfos[0].SerialColorNum;
-                shiftUnitCount = schem * shiftUnitCount;
+                int serialColorNum = scanBdProperty.ConstData.CabinetConstructionInfo.ModuleInfos[0].SerialColorNum;
+                shiftUnitCount = serialColorNum * shiftUnitCount;
             }
 
             return shiftUnitCount;
@@ -57,41 +57,41 @@ namespace ChipCommon.Helper
             }
             // MaxGamma maps to bits by power of two: below 2048 is 11, 2048 to 4095 is 12, up to
             // 65536 inclusive is 16.
-            var grayDepth = scanBdProperty.ConstData.CapabilityParam.MaxGamma;
-            byte getGradyDepth = 0;
-            if (grayDepth < 2048)
+            var maxGamma = scanBdProperty.ConstData.CapabilityParam.MaxGamma;
+            byte grayDepth = 0;
+            if (maxGamma < 2048)
             {
-                getGradyDepth = 11;
+                grayDepth = 11;
             }
-            else if (grayDepth < 4096)
+            else if (maxGamma < 4096)
             {
-                getGradyDepth = 12;
+                grayDepth = 12;
             }
-            else if (grayDepth < 8192)
+            else if (maxGamma < 8192)
             {
-                getGradyDepth = 13;
+                grayDepth = 13;
             }
-            else if (grayDepth < 2 << 13)
+            else if (maxGamma < 2 << 13)
             {
-                getGradyDepth = 14;
+                grayDepth = 14;
             }
-            else if (grayDepth < 2 << 14)
+            else if (maxGamma < 2 << 14)
             {
-                getGradyDepth = 15;
+                grayDepth = 15;
             }
-            else if (grayDepth <= 2 << 15)
+            else if (maxGamma <= 2 << 15)
             {
-                getGradyDepth = 16;
+                grayDepth = 16;
             }
             else
             {
-                getGradyDepth = 16;
+                grayDepth = 16;
             }
 
             // Clamping can raise or lower the table value, e.g. 12 with minGrayDepth 13 becomes
             // 13.
-            getGradyDepth = Math.Min(Math.Max(minGrayDepth, getGradyDepth), maxGrayDepth);
-            return getGradyDepth;
+            grayDepth = Math.Min(Math.Max(minGrayDepth, grayDepth), maxGrayDepth);
+            return grayDepth;
         }
     }
 }
