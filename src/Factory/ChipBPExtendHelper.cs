@@ -75,8 +75,8 @@ namespace ChipCommon.Factory
                 if (!CommonConstValue.loadedAssemblies.ContainsKey(fileStr))
                 {
                     var dllBytes = File.ReadAllBytes(fileStr);
-                    var deviceLoadedAssembly = Assembly.Load(dllBytes);
-                    CommonConstValue.loadedAssemblies[fileStr] = deviceLoadedAssembly;
+                    var pluginAssembly = Assembly.Load(dllBytes);
+                    CommonConstValue.loadedAssemblies[fileStr] = pluginAssembly;
                 }
                 Assembly ass = CommonConstValue.loadedAssemblies[fileStr];
                 Type type = RetrunFrequency(ass, freVerionEnum);

@@ -1031,15 +1031,15 @@ namespace ChipCommon.Factory
             freVerionEnums.Add(FreVerionEnum.Version_4B);
             if (functions?.Count > 0)
             {
-                var temp0202 = functions.Find(c => c.Byte == "0x02000228" && c.Bit == 4);
-                var temp0201 = functions.Find(c => c.Byte == "0x02000227" && c.Bit == 7);
+                var version4AFunction = functions.Find(c => c.Byte == "0x02000228" && c.Bit == 4);
+                var version5AFunction = functions.Find(c => c.Byte == "0x02000227" && c.Bit == 7);
                 //是否有SMT功能
                 bool supportSMT = ConstFunctionList.Instance.IsSupportScanCbb || ConstFunctionList.Instance.IsSupportScanP615;
-                if (temp0201 != null ? temp0201.Enable : false)
+                if (version5AFunction != null ? version5AFunction.Enable : false)
                 {
                     freVerionEnums.Add(FreVerionEnum.Version_5A);
                 }
-                if (temp0202 != null ? temp0202.Enable : false)
+                if (version4AFunction != null ? version4AFunction.Enable : false)
                 {
                     freVerionEnums.Add(FreVerionEnum.Version_4A);
                 }
@@ -1137,10 +1137,10 @@ namespace ChipCommon.Factory
                 {
                     foreach (var item in chipCommon.BPDataGroupExtend)
                     {
-                        var tempAddFrequencyModel = ChipBPExtendHelper.GeChipDataGroupExtendByJson(JsonHelper.ToJson(item), freVerionEnum);
-                        if (tempAddFrequencyModel != null)
+                        var dataGroupExtend = ChipBPExtendHelper.GeChipDataGroupExtendByJson(JsonHelper.ToJson(item), freVerionEnum);
+                        if (dataGroupExtend != null)
                         {
-                            chipBPDataGroupExtends.Add(tempAddFrequencyModel);
+                            chipBPDataGroupExtends.Add(dataGroupExtend);
                         }
                     }
                     chipCommon.BPDataGroupExtend = chipBPDataGroupExtends;
@@ -1151,10 +1151,10 @@ namespace ChipCommon.Factory
                     // FrequencyDefaults, matching the list of code chips.
                     foreach (var item in chipCommon.FrequencyDefaults)
                     {
-                        var tempAddFrequencyModel = ChipBPExtendHelper.GeChipDataGroupExtend(freVerionEnum);
-                        if (tempAddFrequencyModel != null)
+                        var dataGroupExtend = ChipBPExtendHelper.GeChipDataGroupExtend(freVerionEnum);
+                        if (dataGroupExtend != null)
                         {
-                            chipBPDataGroupExtends.Add(tempAddFrequencyModel);
+                            chipBPDataGroupExtends.Add(dataGroupExtend);
                         }
                     }
 

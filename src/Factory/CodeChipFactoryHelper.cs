@@ -39,8 +39,8 @@ namespace ChipCommon.Factory
                     return null;
                 // The instance is built by full type name with the parameterless constructor; if
                 // the plugin type does not implement IDecodeChipCommon the cast gives null.
-                IDecodeChipCommon driverCommon = chipAssembly.CreateInstance(chipType.FullName) as IDecodeChipCommon;
-                return driverCommon;
+                IDecodeChipCommon decodeChip = chipAssembly.CreateInstance(chipType.FullName) as IDecodeChipCommon;
+                return decodeChip;
             }
             catch (System.Exception ex)
             {
@@ -83,8 +83,8 @@ namespace ChipCommon.Factory
                 var type = typeof(Nova.ProductPlatform.Common.Helper.JsonHelper);
                 var fromJsonMethod = type.GetMethod("FromJson");
                 var genericMethod = fromJsonMethod.MakeGenericMethod(chipType);
-                IDecodeChipCommon driverCommon = genericMethod.Invoke(null, new object[] { json }) as IDecodeChipCommon;
-                return driverCommon;
+                IDecodeChipCommon decodeChip = genericMethod.Invoke(null, new object[] { json }) as IDecodeChipCommon;
+                return decodeChip;
             }
             catch (System.Exception ex)
             {
