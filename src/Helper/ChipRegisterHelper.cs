@@ -901,7 +901,7 @@ namespace ChipCommon.Helper
                 {
                     if (!(i == 6 || i == 7))
                     {
-                        JudgeGetSpecialGroupBytesPart1(scanboard.ConstData, specialStart, specialRegCount, regvalue, i);
+                        CopyMY9758AGroupBytes(scanboard.ConstData, specialStart, specialRegCount, regvalue, i);
                     }
                 }
             }
@@ -911,7 +911,7 @@ namespace ChipCommon.Helper
                 {
                     if (!(i == 6 || i == 7))
                     {
-                        JudgeGetSpecialGroupBytesPart2(scanboard.ConstData, specialStart, specialRegCount, regvalue, i);
+                        CopyMY9758AGroupBytesWithGroup2AsGroup8(scanboard.ConstData, specialStart, specialRegCount, regvalue, i);
                     }
                 }
             }
@@ -969,7 +969,7 @@ namespace ChipCommon.Helper
         /// <param name="specialRegCount"></param>
         /// <param name="regvalue"></param>
         /// <param name="i"></param>
-        private static void JudgeGetSpecialGroupBytesPart2(ReceiverCardConstData receiverConstData, int specialStart, int specialRegCount, byte[] regvalue, int i)
+        private static void CopyMY9758AGroupBytesWithGroup2AsGroup8(ReceiverCardConstData receiverConstData, int specialStart, int specialRegCount, byte[] regvalue, int i)
         {
             if (i == 8)
             {
@@ -996,7 +996,7 @@ namespace ChipCommon.Helper
                 regvalue[(i - specialStart) * 8 + 7] = (byte)(receiverConstData.ChipRegisterGroups[i].VRed >> 8);
             }
         }
-        private static void JudgeGetSpecialGroupBytesPart1(ReceiverCardConstData receiverConstData, int specialStart, int specialRegCount, byte[] regvalue, int i)
+        private static void CopyMY9758AGroupBytes(ReceiverCardConstData receiverConstData, int specialStart, int specialRegCount, byte[] regvalue, int i)
         {
             if (i == 8)
             {
