@@ -130,7 +130,7 @@ namespace ChipCommon.Factory
                         {
                             data = oneFrequencyPreGrayScale.ColorManageData;
                         }
-                        int temperature = GetOrignalTempture(oneFrequencyPreGrayScale);
+                        int temperature = GetOriginalTemperature(oneFrequencyPreGrayScale);
                         // Bytes 98 and 99 carry the temperature little-endian, e.g. 6500 gives
                         // 0x64 then 0x19. Gamut data shorter than 100 bytes makes this throw,
                         // which the catch turns into null.
@@ -318,7 +318,7 @@ namespace ChipCommon.Factory
         /// </summary>
         /// <param name="oneFrequencyPreGrayScale">频率当前色域参数</param>
         /// <returns></returns>
-        private static int GetOrignalTempture(PreciseGrayscaleCoef oneFrequencyPreGrayScale)
+        private static int GetOriginalTemperature(PreciseGrayscaleCoef oneFrequencyPreGrayScale)
         {
             int temperature = 0;
             if (oneFrequencyPreGrayScale != null && oneFrequencyPreGrayScale.LEDColorGamnut != null && oneFrequencyPreGrayScale.LEDColorGamnut.ColorItemList != null)
@@ -330,11 +330,11 @@ namespace ChipCommon.Factory
                 {
                     return 0;
                 }
-                var tempture = ColorManagerCoefConvert.GetTemperatureFromXY(colorItem.LedCx, colorItem.LedCy);
+                var temperatureFromXY = ColorManagerCoefConvert.GetTemperatureFromXY(colorItem.LedCx, colorItem.LedCy);
                 // A negative Item1 is taken as failure and leaves the temperature at 0.
-                if (tempture != null && tempture.Item1 >= 0)
+                if (temperatureFromXY != null && temperatureFromXY.Item1 >= 0)
                 {
-                    temperature = (int)tempture.Item2;
+                    temperature = (int)temperatureFromXY.Item2;
                 }
             }
             return temperature;

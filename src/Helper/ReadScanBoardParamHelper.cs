@@ -285,67 +285,67 @@ namespace ChipCommon.Helper
                 modelParent.isComplete = coef.IsHaveColorGamut && coef.IsHavePreciseGray;
                 modelParent.ModeName = card.MutiModeCalibrationInfo.PreciseGrayscaleCoefsList[0].ModeName;
 
-                var t = new ImageEngineCollectInfo();
-                t.FineGrayInfo = new LEDFineGrayInfo();
-                t.FineGrayInfo.RGrayCoeffs = coef.RGrayCoefData;
-                t.FineGrayInfo.GGrayCoeffs = coef.GGrayCoefData;
-                t.FineGrayInfo.BGrayCoeffs = coef.BGrayCoefData;
-                t.FineGrayInfo.Magnitudes = coef.Magnitude;
+                var collectInfo = new ImageEngineCollectInfo();
+                collectInfo.FineGrayInfo = new LEDFineGrayInfo();
+                collectInfo.FineGrayInfo.RGrayCoeffs = coef.RGrayCoefData;
+                collectInfo.FineGrayInfo.GGrayCoeffs = coef.GGrayCoefData;
+                collectInfo.FineGrayInfo.BGrayCoeffs = coef.BGrayCoefData;
+                collectInfo.FineGrayInfo.Magnitudes = coef.Magnitude;
                 // Gamut info is attached only when the colour-management block parses. Otherwise
                 // ColorGamutInfo stays unset.
                 if (GetColorGamutFromCoefficient(coef.ColorManageData, out var ColorOriginalInfo, out var ColorTargetNameInfo))
                 {
-                    t.ColorGamutInfo = new LEDColorGamutInfo();
-                    t.ColorGamutInfo.LEDColorGamnut = ColorOriginalInfo;
-                    t.ColorGamutInfo.TargetColorGamnut = ColorTargetNameInfo;
+                    collectInfo.ColorGamutInfo = new LEDColorGamutInfo();
+                    collectInfo.ColorGamutInfo.LEDColorGamnut = ColorOriginalInfo;
+                    collectInfo.ColorGamutInfo.TargetColorGamnut = ColorTargetNameInfo;
                 }
-                t.LEDBrightInfo = new LEDBrightInfo();
-                t.LEDBrightInfo.MaxBrightness = card.NcpSpace.MaxBrightness;
-                t.LEDBrightInfo.PeakBrightness = card.NcpSpace.PeakBrightness;
-                t.ImageQualityConfig = new ImageQualityConfig();
+                collectInfo.LEDBrightInfo = new LEDBrightInfo();
+                collectInfo.LEDBrightInfo.MaxBrightness = card.NcpSpace.MaxBrightness;
+                collectInfo.LEDBrightInfo.PeakBrightness = card.NcpSpace.PeakBrightness;
+                collectInfo.ImageQualityConfig = new ImageQualityConfig();
                 // The config's CollectHz is always 60, while the key's CollectHz takes the
                 // coefficient's upper frequency.
-                t.ImageQualityConfig.CollectHz = 60;
+                collectInfo.ImageQualityConfig.CollectHz = 60;
                 // Address200Data must have at least 473 bytes, because indexes up to 472 are read.
                 // For byte 412, the high nibble must be non-zero and the low nibble 0x05.
-                t.ImageQualityConfig.IsO22bit = cardReadParam.Address200Data[412] >> 4 != 0 && (cardReadParam.Address200Data[412] & 0x0F) == 0x05;
-                t.ImageQualityConfig.IsOGrayscale = cardReadParam.Address200Data[370] == 0x03;
-                t.ImageQualityConfig.SelectBitWide = (int)ByteOperation.GetBitsValue(cardReadParam.Address200Data[412], 6, 4);
-                t.ImageQualityConfig.SelectBitDepth = cardReadParam.Address200Data[472];
+                collectInfo.ImageQualityConfig.IsO22bit = cardReadParam.Address200Data[412] >> 4 != 0 && (cardReadParam.Address200Data[412] & 0x0F) == 0x05;
+                collectInfo.ImageQualityConfig.IsOGrayscale = cardReadParam.Address200Data[370] == 0x03;
+                collectInfo.ImageQualityConfig.SelectBitWide = (int)ByteOperation.GetBitsValue(cardReadParam.Address200Data[412], 6, 4);
+                collectInfo.ImageQualityConfig.SelectBitDepth = cardReadParam.Address200Data[472];
                 // The gray-level fields are read only when the extra block is non-empty. It then
                 // needs at least 203 bytes.
                 if (cardReadParam.Address200Offset400Data?.Any() ?? false)
                 {
-                    t.ImageQualityConfig.IsCheckStartGrayLevel = cardReadParam.Address200Offset400Data[200] == 0x55;
-                    t.ImageQualityConfig.SelectGrayLevelR = (int)ByteOperation.GetBitsValue(cardReadParam.Address200Offset400Data[201], 3, 0);
-                    t.ImageQualityConfig.SelectGrayLevelG = (int)ByteOperation.GetBitsValue(cardReadParam.Address200Offset400Data[201], 7, 4);
-                    t.ImageQualityConfig.SelectGrayLevelB = cardReadParam.Address200Offset400Data[202];
+                    collectInfo.ImageQualityConfig.IsCheckStartGrayLevel = cardReadParam.Address200Offset400Data[200] == 0x55;
+                    collectInfo.ImageQualityConfig.SelectGrayLevelR = (int)ByteOperation.GetBitsValue(cardReadParam.Address200Offset400Data[201], 3, 0);
+                    collectInfo.ImageQualityConfig.SelectGrayLevelG = (int)ByteOperation.GetBitsValue(cardReadParam.Address200Offset400Data[201], 7, 4);
+                    collectInfo.ImageQualityConfig.SelectGrayLevelB = cardReadParam.Address200Offset400Data[202];
                 }
                 if (cardReadParam.SoftWareSpaceData != null)
                 {
                     // ElementAtOrDefault yields 0 past the end, so a short block reads as not sped
                     // up.
-                    t.ImageQualityConfig.IsColorTemperatureSpeedUp = cardReadParam.SoftWareSpaceData.ElementAtOrDefault(387) == 0x05;
+                    collectInfo.ImageQualityConfig.IsColorTemperatureSpeedUp = cardReadParam.SoftWareSpaceData.ElementAtOrDefault(387) == 0x05;
                 }
 
-                t.LowGrayMGInfo = new LowGrayMGInfo();
-                t.LowGrayMGInfo.PWMLUT = cardReadParam.PWMLUT;
-                t.LowGrayMGInfo.OddPWMLUT = cardReadParam.OddPWMLUT;
-                t.LowGrayMGInfo.EvenPWMLUT = cardReadParam.EvenPWMLUT;
-                t.LowGrayMGInfo.PAMLUT_R = cardReadParam.PAMLUT_R;
-                t.LowGrayMGInfo.PAMLUT_G = cardReadParam.PAMLUT_G;
-                t.LowGrayMGInfo.PAMLUT_B = cardReadParam.PAMLUT_B;
-                t.LowGrayMGInfo.PAMLUT = cardReadParam.PAMLUT;
+                collectInfo.LowGrayMGInfo = new LowGrayMGInfo();
+                collectInfo.LowGrayMGInfo.PWMLUT = cardReadParam.PWMLUT;
+                collectInfo.LowGrayMGInfo.OddPWMLUT = cardReadParam.OddPWMLUT;
+                collectInfo.LowGrayMGInfo.EvenPWMLUT = cardReadParam.EvenPWMLUT;
+                collectInfo.LowGrayMGInfo.PAMLUT_R = cardReadParam.PAMLUT_R;
+                collectInfo.LowGrayMGInfo.PAMLUT_G = cardReadParam.PAMLUT_G;
+                collectInfo.LowGrayMGInfo.PAMLUT_B = cardReadParam.PAMLUT_B;
+                collectInfo.LowGrayMGInfo.PAMLUT = cardReadParam.PAMLUT;
                 // Is18Bit looks only at the low nibble of byte 412, unlike IsO22bit, and is set
                 // only when the feature is supported.
                 if (ConstFunctionList.Instance.IsSupport18Bit)
-                    t.ImageQualityConfig.Is18Bit = (cardReadParam.Address200Data[412] & 0x0F) == 0x05;
+                    collectInfo.ImageQualityConfig.Is18Bit = (cardReadParam.Address200Data[412] & 0x0F) == 0x05;
                 // Must come after IsO22bit and IsOGrayscale are set, since it is derived from
                 // them.
-                t.ImageQualityConfig.IsOMagicGray = (t.ImageQualityConfig.IsO22bit || t.ImageQualityConfig.IsOGrayscale);
+                collectInfo.ImageQualityConfig.IsOMagicGray = (collectInfo.ImageQualityConfig.IsO22bit || collectInfo.ImageQualityConfig.IsOGrayscale);
                 // Both key and value are JSON strings. Two coefficients that serialize to the same
                 // key overwrite each other.
-                card.ChipListImageQuality[modelParent.ToJson()] = t.ToJson();
+                card.ChipListImageQuality[modelParent.ToJson()] = collectInfo.ToJson();
             }
             return true;
         }
@@ -553,18 +553,18 @@ namespace ChipCommon.Helper
                 readScanBoardParam.ChipRegGoupsData.Length == 0)
                 return;
             var byteChipRegGoupsData = readScanBoardParam.ChipRegGoupsData;
-            var address256 = readScanBoardParam.Address200Data;
+            var address200Data = readScanBoardParam.Address200Data;
             // Registers 0 and 1 come from Address200Data at 141 and 234. That array needs at least
             // 242 bytes.
-            regList[0].R = ((UInt32)address256[142] << 8) | address256[141];
-            regList[0].G = ((UInt32)address256[144] << 8) | address256[143];
-            regList[0].B = ((UInt32)address256[146] << 8) | address256[145];
-            regList[0].V = ((UInt32)address256[148] << 8) | address256[147];
+            regList[0].R = ((UInt32)address200Data[142] << 8) | address200Data[141];
+            regList[0].G = ((UInt32)address200Data[144] << 8) | address200Data[143];
+            regList[0].B = ((UInt32)address200Data[146] << 8) | address200Data[145];
+            regList[0].V = ((UInt32)address200Data[148] << 8) | address200Data[147];
 
-            regList[1].R = ((UInt32)address256[235] << 8) | address256[234];
-            regList[1].G = ((UInt32)address256[237] << 8) | address256[236];
-            regList[1].B = ((UInt32)address256[239] << 8) | address256[238];
-            regList[1].V = ((UInt32)address256[241] << 8) | address256[240];
+            regList[1].R = ((UInt32)address200Data[235] << 8) | address200Data[234];
+            regList[1].G = ((UInt32)address200Data[237] << 8) | address200Data[236];
+            regList[1].B = ((UInt32)address200Data[239] << 8) | address200Data[238];
+            regList[1].V = ((UInt32)address200Data[241] << 8) | address200Data[240];
             // Registers 0 and 1 are already written even if the group data is too short for the
             // rest.
             if (byteChipRegGoupsData.Length < ((regList.Count - 2) * 8))
@@ -592,17 +592,17 @@ namespace ChipCommon.Helper
             byte offSet2 = 4;
 
             var byteChipRegGoupsData = readScanBoardParam.ChipRegGoupsData;
-            var address256 = readScanBoardParam.Address200Data;
+            var address200Data = readScanBoardParam.Address200Data;
             // tempArr is reused for every block. BytesToRegister copies the values out before the
             // next Array.Copy overwrites it.
             byte[] tempArr = new byte[8];
-            Array.Copy(address256, 141, tempArr, 0, tempArr.Length);
+            Array.Copy(address200Data, 141, tempArr, 0, tempArr.Length);
             BytesToRegister(tempArr, regList[0]);
-            Array.Copy(address256, 234, tempArr, 0, tempArr.Length);
+            Array.Copy(address200Data, 234, tempArr, 0, tempArr.Length);
             BytesToRegister(tempArr, regList[1]);
-            Array.Copy(address256, 113, tempArr, 0, tempArr.Length);
+            Array.Copy(address200Data, 113, tempArr, 0, tempArr.Length);
             BytesToRegister(tempArr, regList[6]);
-            Array.Copy(address256, 245, tempArr, 0, tempArr.Length);
+            Array.Copy(address200Data, 245, tempArr, 0, tempArr.Length);
             BytesToRegister(tempArr, regList[7]);
             // Must run after register 6 is filled, because the flag is bits 15-8 of its B value.
             bool isManualOff = 0 != UIntOperation.GetBitsValue(regList[6].B, 15, 8); //是否手动去点
@@ -642,7 +642,7 @@ namespace ChipCommon.Helper
                     {
                         // Without the manual flag, register 8 comes from Address200Data at 344
                         // instead of from the group data.
-                        Array.Copy(address256, 344, tempArr, 0, tempArr.Length);
+                        Array.Copy(address200Data, 344, tempArr, 0, tempArr.Length);
                         BytesToRegister(tempArr, regList[8]);
                     }
                     else

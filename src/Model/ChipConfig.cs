@@ -111,9 +111,9 @@ namespace ChipCommon.Model
 
         public static ArrayChipMarker Deserialize()
         {
-            ArrayChipMarker currentModulePath = new ArrayChipMarker();
-            XmlHelper.DeSerializeData(ApplicationConstants.ChipConfig, out currentModulePath);
-            return currentModulePath;
+            ArrayChipMarker chipMarker = new ArrayChipMarker();
+            XmlHelper.DeSerializeData(ApplicationConstants.ChipConfig, out chipMarker);
+            return chipMarker;
         }
 
         public List<ChipConfig> GetChipInfo()
