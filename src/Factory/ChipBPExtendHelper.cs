@@ -40,8 +40,7 @@ namespace ChipCommon.Factory
                 }
                 // The instance is created through the type's parameterless constructor. If the
                 // type does not implement IBPDataGroupExtend, the result is null.
-                IBPDataGroupExtend body = ass.CreateInstance(type.FullName) as IBPDataGroupExtend;
-                return body;
+                return ass.CreateInstance(type.FullName) as IBPDataGroupExtend;
             }
             catch (Exception ex)
             {
@@ -91,8 +90,7 @@ namespace ChipCommon.Factory
                 MethodInfo fromJsonMethodGeneric = fromJsonMethod.MakeGenericMethod(type);
                 // Invoke is used because the plugin type is only known at run time. A deserialised
                 // object that is not an IBPDataGroupExtend becomes null.
-                IBPDataGroupExtend body = fromJsonMethodGeneric.Invoke(null, new object[] { json }) as IBPDataGroupExtend;
-                return body;
+                return fromJsonMethodGeneric.Invoke(null, new object[] { json }) as IBPDataGroupExtend;
             }
             catch (Exception ex)
             {

@@ -50,7 +50,7 @@ namespace ChipCommon.Factory
             Nova.DMLayer.Object.CommonConstValue.Instance.IsShowVirtualRColunm = Visibility.Visible;
             Assembly assembly = Assembly.LoadFrom(ConstValue.BasePath + "\\Nova.PDLayer.Plugins.ChipCommonUI.dll");
             IChipUserControl ucMainWindow;
-            if (isLCT == true)
+            if (isLCT)
             {
                 ucMainWindow = assembly.CreateInstance("Nova.PDLayer.Plugins.ChipCommon.UC_FrequencyCommon_LCT") as IChipUserControl;
             }
@@ -395,7 +395,7 @@ namespace ChipCommon.Factory
             List<FreVerionEnum> result = GetFrameRateList(chipType.ChipCode, driverTypePro, path);
             // Both null and empty mean the package has no entry for this chip, and the same tip is
             // used for both.
-            if (result == null || (result != null && !result.Any()))
+            if (result == null || !result.Any())
             {
                 tip = ModeBase.GetLangStrEx("程序包支持的芯片与灯板中的芯片不匹配，请重新选择", "proNo");
                 return result;
@@ -779,7 +779,7 @@ namespace ChipCommon.Factory
                 foreach (JToken item in dataSetting.Children())
                 {
                     JProperty dataProperty = (JProperty)item;
-                    if (dataProperty.Name.ToString() == "VsFreqVersion")
+                    if (dataProperty.Name == "VsFreqVersion")
                     {
                         matchedVsFreqVersion = float.Parse(dataProperty.Value.ToString());
                     }
@@ -1058,7 +1058,7 @@ namespace ChipCommon.Factory
             // not throw; it is read as empty text.
             using (FileStream stream = new FileStream(filePath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
             using (StreamReader str = new StreamReader(stream, Encoding.UTF8))
-                json = str.ReadToEnd().ToString();
+                json = str.ReadToEnd();
             return json;
         }
         private static void GetAssemblyInfo(List<ChipModel> tempchipModels, string item, Assembly assembly)

@@ -39,8 +39,7 @@ namespace ChipCommon.Factory
                     return null;
                 // The instance is built by full type name with the parameterless constructor; if
                 // the plugin type does not implement IDecodeChipCommon the cast gives null.
-                IDecodeChipCommon decodeChip = chipAssembly.CreateInstance(chipType.FullName) as IDecodeChipCommon;
-                return decodeChip;
+                return chipAssembly.CreateInstance(chipType.FullName) as IDecodeChipCommon;
             }
             catch (System.Exception ex)
             {
@@ -83,8 +82,7 @@ namespace ChipCommon.Factory
                 var type = typeof(Nova.ProductPlatform.Common.Helper.JsonHelper);
                 var fromJsonMethod = type.GetMethod("FromJson");
                 var genericMethod = fromJsonMethod.MakeGenericMethod(chipType);
-                IDecodeChipCommon decodeChip = genericMethod.Invoke(null, new object[] { json }) as IDecodeChipCommon;
-                return decodeChip;
+                return genericMethod.Invoke(null, new object[] { json }) as IDecodeChipCommon;
             }
             catch (System.Exception ex)
             {

@@ -309,8 +309,7 @@ namespace ChipCommon.Factory
         {
             // Boxing to object lets callers cast to TSource after a runtime type check, since a
             // direct cast between generic and concrete types does not compile.
-            object result = packageRequest;
-            return result;
+            return packageRequest;
         }
 
         /// <summary>

@@ -1093,8 +1093,7 @@ namespace ChipCommon.Helper
         {
             // Packs the three colours as 16-bit fields at bits 32, 16 and 0. For example Red
             // 0x0102, Green 0x0304, Blue 0x0506 give 0x0000_0102_0304_0506.
-            ulong result = ((ulong)reg.Red << 32) + ((ulong)reg.Green << 16) + (ulong)reg.Blue;
-            return result;
+            return ((ulong)reg.Red << 32) + ((ulong)reg.Green << 16) + (ulong)reg.Blue;
         }
 
         /// <summary>

@@ -160,7 +160,7 @@ namespace ChipCommon.Helper
             highBitInfo = new GrayScaleInfo.GrayBitInfo();
             lowBitInfo = new GrayScaleInfo.GrayBitInfo();
 
-            GrayScaleInfoBase temp = null;
+            GrayScaleInfoBase temp;
             if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 // Assumes a matched table holds at least two entries.
@@ -980,7 +980,6 @@ namespace ChipCommon.Helper
                 {
                     result++;
                     maxOEWidth /= 2;
-                    continue;
                 }
             }
 
@@ -1001,7 +1000,6 @@ namespace ChipCommon.Helper
             {
                 result++;
                 maxOEWidth /= 2;
-                continue;
             }
 
             return result;
@@ -1081,7 +1079,7 @@ namespace ChipCommon.Helper
             int minWeight = GetMinOEFromBZone(grayDepth, subFields, chip);
             int result = 0;
             int partNum = 0;
-            GrayScaleInfoBase temp = new GrayScaleInfoBase();
+            GrayScaleInfoBase temp;
             if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 for (int i = 0; i < temp.GrayBitInfoList.Count; i++)
@@ -1098,7 +1096,7 @@ namespace ChipCommon.Helper
         public static int GetMaxWeightOfHighPartFromAZone(int grayDepth, int subFields, ModuleChipType chip)
         {
             int result = 0;
-            GrayScaleInfoBase temp = new GrayScaleInfoBase();
+            GrayScaleInfoBase temp;
             if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 int maxOE = temp.GrayBitInfoList[0].OeWidthValue;
@@ -1120,7 +1118,7 @@ namespace ChipCommon.Helper
         public static int GetMaxWeightOfHighPartFromBZone(int grayDepth, int subFields, ModuleChipType chip)
         {
             int result = 0;
-            GrayScaleInfoBase temp = new GrayScaleInfoBase();
+            GrayScaleInfoBase temp;
             if (GetGrayScaleInfo(grayDepth, subFields, chip, out temp))
             {
                 int maxOE = GetMaxOEOfBZone(temp);

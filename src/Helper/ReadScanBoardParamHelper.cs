@@ -94,7 +94,7 @@ namespace ChipCommon.Helper
             addFrequencyModel.RangeValueMax = float.Parse(upperfrequency.ToString("f2"));
             addFrequencyModel.RangeValueMin = float.Parse(lowerfrequency.ToString("f2"));
             // Type 1 maps to Fixed; types 2 and 3 both map to Range.
-            addFrequencyModel.FrequencyType = (FrequencyTypeEnum)((int)(headData[1] == 1 ? FrequencyTypeEnum.Fixed : FrequencyTypeEnum.Range));
+            addFrequencyModel.FrequencyType = headData[1] == 1 ? FrequencyTypeEnum.Fixed : FrequencyTypeEnum.Range;
             // Only a fixed header gets a FixedValue, and it takes the upper frequency rounded as
             // the bounds are. Range headers leave it at 0.
             addFrequencyModel.FixedValue = headData[1] == 1 ? addFrequencyModel.RangeValueMax : 0;
@@ -160,7 +160,7 @@ namespace ChipCommon.Helper
             addFrequencyModel.RangeValueMax = freValue;
             addFrequencyModel.RangeValueMin = freValue;
 
-            addFrequencyModel.FrequencyType = (FrequencyTypeEnum)((int)FrequencyTypeEnum.Fixed);
+            addFrequencyModel.FrequencyType = FrequencyTypeEnum.Fixed;
             return true;
         }
 

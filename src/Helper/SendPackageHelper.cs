@@ -20,8 +20,7 @@ namespace ChipCommon.Helper
         {
             // tag becomes ScanboardAddr, while scanboardindex is stored separately in
             // ScanBoardIndex. All three timing values default to 0.
-            PackageRequestV3 pkgv3;
-            pkgv3 = new PackageRequestV3
+            return new PackageRequestV3
             {
                 DataThree = data,
                 ScanboardAddr = tag,
@@ -30,7 +29,6 @@ namespace ChipCommon.Helper
                 ScanBoardIndex = scanboardindex,
                 AfterTimeout = afterTimeOut
             };
-            return pkgv3;
         }
     }
 }

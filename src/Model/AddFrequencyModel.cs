@@ -85,7 +85,7 @@ namespace ChipCommon.Model
 
         public override string ToString()
         {
-            return ShowText.ToString();
+            return ShowText;
         }
     }
 }

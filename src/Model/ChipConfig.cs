@@ -111,7 +111,7 @@ namespace ChipCommon.Model
 
         public static ArrayChipMarker Deserialize()
         {
-            ArrayChipMarker chipMarker = new ArrayChipMarker();
+            ArrayChipMarker chipMarker;
             XmlHelper.DeSerializeData(ApplicationConstants.ChipConfig, out chipMarker);
             return chipMarker;
         }
@@ -120,27 +120,23 @@ namespace ChipCommon.Model
         {
             // A chip is listed only if it is enabled and its series is enabled, which needs Hide
             // == 0 and at least one enabled chip in that series.
-            var chipConfigs = Drives.Markers.SelectMany(marker => marker.Series).Where(series => series.IsEnable).SelectMany(series => series.ChipConfigs).Where(chip => chip.IsEnable).ToList();
-            return chipConfigs;
+            return Drives.Markers.SelectMany(marker => marker.Series).Where(series => series.IsEnable).SelectMany(series => series.ChipConfigs).Where(chip => chip.IsEnable).ToList();
         }
 
         public List<ChipConfig> GetAllChipInfo()
         {
             // Takes every chip, including disabled ones and chips in hidden series.
-            var chipConfigs = Drives.Markers.SelectMany(marker => marker.Series).SelectMany(series => series.ChipConfigs).ToList();
-            return chipConfigs;
+            return Drives.Markers.SelectMany(marker => marker.Series).SelectMany(series => series.ChipConfigs).ToList();
         }
 
         public List<ChipConfig> GetDecodeChipInfo()
         {
-            var chipConfigs = Decodes.Markers.SelectMany(marker => marker.Series).Where(series => series.IsEnable).SelectMany(series => series.ChipConfigs).Where(chip => chip.IsEnable).ToList();
-            return chipConfigs;
+            return Decodes.Markers.SelectMany(marker => marker.Series).Where(series => series.IsEnable).SelectMany(series => series.ChipConfigs).Where(chip => chip.IsEnable).ToList();
         }
 
         public List<ChipConfig> GetAllDecodeChipInfo()
         {
-            var chipConfigs = Decodes.Markers.SelectMany(marker => marker.Series).SelectMany(series => series.ChipConfigs).ToList();
-            return chipConfigs;
+            return Decodes.Markers.SelectMany(marker => marker.Series).SelectMany(series => series.ChipConfigs).ToList();
         }
 
         /// <summary>
