@@ -44,15 +44,14 @@ namespace ChipCommon.Attributes
         /// <param name="visibility">属性可见性</param>
         public FrequencyAttribute(string name, string sourceKeyName, string proName, EnumNumberTypes enumNumberTypes,
             string unit,
-            FreqyencyGroupEnum freqyencyGroupEnum, double minValue = 0, double maxValue = 5000,
+            FreqyencyGroupEnum freqyencyGroupEnum, double minValue = 0, double maxValue = DefaultParm.MaxValue,
             bool isEnable = true, ParamTypeEnum paramTypeEnum = ParamTypeEnum.Int, double stepValue = 1,
             VerifyModeEnum verifyMode = VerifyModeEnum.Numeric,
             string displayName = "", int index = 0, string strToolTip = "", string tipKeyName = "", string isEnableBindingElementName = "",
             string IsMaxValueBindingElementName = "", ChipMode chipMode = ChipMode.Receiver, bool isBPDataGroupExtend = false,Visibility visibility=Visibility.Visible)
         {
-            // Defaults describe an enabled integer field in the range 0 to 5000 with a step of 1
-            // and numeric checking; 5000 matches DefaultParm.MaxValue but is written out
-            // separately.
+            // Defaults describe an enabled integer field in the range 0 to DefaultParm.MaxValue
+            // with a step of 1 and numeric checking.
             this.StepValue = stepValue;
             this.ParamTypeEnum = paramTypeEnum;
             this.Name = name;
